@@ -102,6 +102,11 @@ public class CameraController : MonoBehaviour
 
         RoomController currentRoomRef = rooms[currentRoom];
         RoomController room = rooms[roomNumber];
+        currentRoom = roomNumber;
+        
+        // Must be set before the rooms are recoloured, because RoomController.DeactivateColor reads
+        // this layer.
+        layer = rooms[currentRoom].layer;
         
         foreach (RoomController target in rooms)
         {
@@ -109,11 +114,6 @@ public class CameraController : MonoBehaviour
         }
 
         room.GetComponent<RoomController>().SetCurrent(true);
-        currentRoom = roomNumber;
-        
-        // Must be set after currentRoom changes because RoomController.DeactivateColor reads this
-        // layer when rooms are later recoloured.
-        layer = rooms[currentRoom].layer;
     }
 
     private void AssignRoomNumbers()
