@@ -33,7 +33,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour behaviour in Live())
             {
-                if (!behaviour.gameObject.activeInHierarchy) continue;
+                if (!behaviour.live) continue;
                 if (!behaviour.awoken) behaviour.Wake();
                 if (behaviour.enabled && !behaviour.started)
                 {
@@ -76,13 +76,13 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Live() => components.OfType<MonoBehaviour>().Where(b => b.alive).ToList();
+        static List<MonoBehaviour> Live() => components.OfType<MonoBehaviour>().ToList();
 
         static void Send(string message)
         {
             foreach (MonoBehaviour behaviour in Live())
             {
-                if (behaviour.alive && behaviour.enabled && behaviour.started && behaviour.gameObject.activeInHierarchy)
+                if (behaviour.live && behaviour.enabled && behaviour.started)
                 {
                     behaviour.Send(message);
                 }
@@ -92,7 +92,7 @@ namespace UnityEngine
         // Each body moves by its velocity, then hears of the boxes it stopped and started touching.
         static void Physics()
         {
-            foreach (Rigidbody2D body in components.OfType<Rigidbody2D>().Where(b => b.alive && b.gameObject.activeInHierarchy).ToList())
+            foreach (Rigidbody2D body in components.OfType<Rigidbody2D>().Where(b => b.live).ToList())
             {
                 Vector3 position = body.transform.position;
                 position.x += body.velocity.x * Time.deltaTime;
@@ -103,7 +103,7 @@ namespace UnityEngine
                 var touching = new HashSet<Collider2D>();
                 if (box && box.enabled)
                 {
-                    touching.UnionWith(components.OfType<BoxCollider2D>().Where(other => other != box && other.alive && other.enabled && other.gameObject.activeInHierarchy && box.Overlaps(other)));
+                    touching.UnionWith(components.OfType<BoxCollider2D>().Where(other => other != box && other.live && other.enabled && box.Overlaps(other)));
                 }
                 List<Collider2D> exits = body.touching.Except(touching).ToList(), enters = touching.Except(body.touching).ToList();
                 body.touching = touching;

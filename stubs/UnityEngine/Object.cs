@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Host.components.Where(c => c.alive && c.gameObject.activeInHierarchy).OfType<T>().ToArray();
+            return Host.components.Where(c => c.live).OfType<T>().ToArray();
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -115,6 +115,9 @@ namespace UnityEngine
         }
 
         internal override bool alive => !destroyed && gameObject.alive;
+
+        // Not destroyed, on an object that is active with all its parents: what the engine runs.
+        internal bool live => alive && gameObject.activeInHierarchy;
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
