@@ -80,11 +80,13 @@ public static class House
         for (int layer = 0; layer < rooms.Length; layer++)
         {
             GameObject room = rooms[layer];
-            room.AddComponent<SpriteRenderer>().sprite = new Sprite { name = room.name.ToLower() + "_present" };
+            SpriteRenderer art = room.AddComponent<SpriteRenderer>();
+            art.sprite = new Sprite { name = room.name.ToLower() + "_present" };
+            art.sortingOrder = layer;
             RoomController controller = room.AddComponent<RoomController>();
             controller.layer = layer;
             Set(controller, "current", layer == 0);
-            Set(controller, "presentSprite", room.GetComponent<SpriteRenderer>().sprite);
+            Set(controller, "presentSprite", art.sprite);
             Set(controller, "pastSprite", new Sprite { name = room.name.ToLower() + "_past" });
         }
     }

@@ -38,9 +38,9 @@ public class DialogueManager : MonoBehaviour
     public Image dialogueImagePlayer;
     public Conversation Conversation
     {
-        // Index into the fixed conversation order; nothing bounds it, so reading this after the
-        // last conversation has started is out of range.
-        get { return _conversations[currentConversation]; }
+        // Index into the fixed conversation order; once the last conversation has started, none is
+        // due.
+        get { return currentConversation < _conversations.Length ? _conversations[currentConversation] : Conversation.NONE; }
         private set { _conversations[currentConversation] = value; }
     }
 
@@ -79,12 +79,14 @@ public class DialogueManager : MonoBehaviour
     private void Update()
     {
         // Only unpauses: the key does nothing while time is running, so it serves to dismiss the
-        // intro shown by StartIntro.
+        // intro shown by StartIntro, with its pending and queued lines.
         if(Input.GetKeyDown(KeyCode.Joystick1Button0) || Input.GetKeyDown(KeyCode.B) ||  Input.GetKeyDown(KeyCode.Joystick2Button0))
         {
             if (Time.timeScale == 0)
             {
                 dialoguePanel.SetActive(false);
+                StopAllCoroutines();
+                _sentences.Clear();
                 playPauseScene();
             }
         }   
@@ -198,8 +200,8 @@ public class DialogueManager : MonoBehaviour
             _sentences.Clear();
         }
         StartDialogue(dialogue);
-        // Pausing after starting means the first line appears but the rest wait until the player
-        // unpauses.
+        // Pausing after starting means the first line appears and the rest wait; dismissing the
+        // intro drops them.
         playPauseScene();
     }
 

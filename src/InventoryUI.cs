@@ -21,13 +21,12 @@ public class InventoryUI : MonoBehaviour
 
     class ComparePosition : IComparer<Slot> {
         public int Compare(Slot x, Slot y) {
-            // Never returns 0, even for the same slot; ties and missing slots are reported as
-            // less.
+            // Ties return 0; missing slots are reported as less.
             if (!x||!y) return -1;
             if (x.transform.position.x > y.transform.position.x) {
                 return 1;
             }
-            return -1;
+            return x.transform.position.x < y.transform.position.x ? -1 : 0;
         }    
     }
     

@@ -16,7 +16,7 @@ public class Item : MonoBehaviour
         if (spriteRenderer)
         {
             // Matches the parent's sorting order so the item draws at the same depth as its room.
-            spriteRenderer.sortingOrder = GetComponentInParent<SpriteRenderer>().sortingOrder;
+            spriteRenderer.sortingOrder = transform.parent.GetComponentInParent<SpriteRenderer>().sortingOrder;
 
         }
     }

@@ -46,6 +46,7 @@ public class JobTests : HouseTest
 
         Assert.False(Child(Hall, "Teddy").activeSelf);
         Assert.Contains("slots: teddy, -, -", House.Screen());
+        Assert.Equal(1, Child(Attic, "Key").GetComponent<SpriteRenderer>().sortingOrder);
     }
 
     [Fact]
@@ -97,5 +98,8 @@ public class JobTests : HouseTest
         Play("b");
         Assert.False(House.panel.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        Play("intro Again", "b", "intro Once more", "b", "x");
+        Assert.False(Child(Hall, "Television").activeSelf);
     }
 }

@@ -168,6 +168,11 @@ namespace UnityEngine
             Host.Resume(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Host.routines.RemoveAll(r => r.owner == this);
+        }
+
         internal void Wake()
         {
             awoken = true;
