@@ -100,7 +100,6 @@ public class CameraController : MonoBehaviour
     {
         print(roomNumber);
 
-        RoomController currentRoomRef = rooms[currentRoom];
         RoomController room = rooms[roomNumber];
         currentRoom = roomNumber;
         
@@ -113,7 +112,7 @@ public class CameraController : MonoBehaviour
             target.SetCurrent(false);
         }
 
-        room.GetComponent<RoomController>().SetCurrent(true);
+        room.SetCurrent(true);
     }
 
     private void AssignRoomNumbers()
@@ -124,7 +123,7 @@ public class CameraController : MonoBehaviour
 
         for (int i = 0; i < rooms.Length; i++)
         {
-            rooms[i].GetComponent<RoomController>().roomNumber = i;
+            rooms[i].roomNumber = i;
 
             // If several rooms are marked current, the last one found wins; if none is,
             // currentRoom keeps its serialized value.
