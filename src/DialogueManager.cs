@@ -73,7 +73,7 @@ public class DialogueManager : MonoBehaviour
 
         _sentences = new Queue<SubDialogue>();
         dialogueImagePlayer.sprite = spriteChild;
-        dialoguePanel.gameObject.SetActive(false);
+        dialoguePanel.SetActive(false);
     }
 
     private void Update()
@@ -147,7 +147,7 @@ public class DialogueManager : MonoBehaviour
                 applyMateImage(spriteGardner);
                 break;
             case Speaker.NONE:
-                _applyNoneImage();
+                applyNoneImage();
                 break;
         }
         // Each line schedules the next one after secondsBetweenDialogue, until the queue empties
@@ -165,7 +165,7 @@ public class DialogueManager : MonoBehaviour
 
     void EndDialogue()
     {
-        dialoguePanel.gameObject.SetActive(false);
+        dialoguePanel.SetActive(false);
     }
 
     private void applyMateImage(Sprite mateSprite)
@@ -181,7 +181,7 @@ public class DialogueManager : MonoBehaviour
         dialogueImageOther.enabled = false;
     }
 
-    private void _applyNoneImage()
+    private void applyNoneImage()
     {
         // Narration lines show no portrait at all.
         dialogueImageOther.enabled = dialogueImagePlayer.enabled = false;
