@@ -96,7 +96,7 @@ public class Player : MonoBehaviour
             switch (collidingWith.tag)
             {
                 case "Door":
-                    DoorController door = collidingWith.transform.GetComponent<DoorController>();
+                    DoorController door = collidingWith.GetComponent<DoorController>();
                     if(!door) break;
                     EnterDoor(door);
                     break;
