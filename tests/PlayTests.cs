@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job in JOBS.md, played as typed commands.</summary>
-public class JobTests : HouseTest
+/// <summary>One test for each thing the player does, played as typed commands.</summary>
+public class PlayTests : HouseTest
 {
     [Fact]
     public void WalkAndClimb()
